@@ -1,0 +1,42 @@
+using UnityEngine;
+using System.Collections;
+
+public class FontEffect : MonoBehaviour {
+	[SerializeField]
+	Animation myAnime;
+	
+	[SerializeField]
+	SpriteRenderer fontSpr;
+	[SerializeField]
+	Sprite[] fontSp;
+
+	[SerializeField]
+	Color[] colors;
+
+	int cCount;
+	int sCount;
+	
+	
+	void Start()
+	{
+		sCount = fontSp.Length;
+		cCount = colors.Length;
+	}
+
+	void OnEnable()
+	{
+		// Unity calls OnEnable before Start on the first enable. sCount is then still 0, and
+		// Random.Range(0, 0) gives index 0.
+		fontSpr.sprite = fontSp [Random.Range (0, sCount)];
+		StartCoroutine("OnAnimation");
+	}
+
+	IEnumerator OnAnimation()
+	{
+		myAnime.Play ();
+		while(myAnime.isPlaying){
+			yield return new WaitForEndOfFrame();
+		}
+		gameObject.SetActive(false);
+	}
+}
