@@ -17,7 +17,7 @@ public class FontEffect : MonoBehaviour {
 	int sCount;
 	
 	
-	void Start()
+	void Awake()
 	{
 		sCount = fontSp.Length;
 		cCount = colors.Length;
@@ -25,8 +25,6 @@ public class FontEffect : MonoBehaviour {
 
 	void OnEnable()
 	{
-		// Unity calls OnEnable before Start on the first enable. sCount is then still 0, and
-		// Random.Range(0, 0) gives index 0.
 		fontSpr.sprite = fontSp [Random.Range (0, sCount)];
 		StartCoroutine("OnAnimation");
 	}

@@ -1,0 +1,7 @@
+namespace UniLinq
+{
+	internal enum SortDirection {
+		Ascending,
+		Descending
+	}
+}
