@@ -91,7 +91,7 @@ namespace UnityEngine {
 		internal static int frame;
 
 		// Adds something to run each frame until it returns false; it runs once at once.
-		public static void Add (Func<bool> update) {
+		internal static void Add (Func<bool> update) {
 			if (update ()) updates.Add (update);
 		}
 
