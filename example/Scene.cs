@@ -80,7 +80,6 @@ public static class Scene {
 			"audioSource", audio, "cutInClip", new AudioClip { name = "cutin_se" }, "smokeClip", new AudioClip { name = "smoke_se" },
 			"currencyEffect", Money ("CurrencyEffect"), "objManager", objs, "uiManager", ui, "debtManager", debt);
 
-		shown.Insert (0, game.gameObject);
 		foreach (var o in shown)
 			o.SetActive (true);
 	}
