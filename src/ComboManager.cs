@@ -40,9 +40,9 @@ public class ComboManager : MonoBehaviour {
 	public void combo(){
 		comboCount++;
 
-		// Ones and tens digits: a count of 23 gives game_conbo_3 and game_conbo_2.
+		// Ones and tens digits: a count of 23, or of 123, gives game_conbo_3 and game_conbo_2.
 		combo1.spriteName =  "game_conbo_"+comboCount%10;
-		combo10.spriteName = "game_conbo_"+comboCount/10;
+		combo10.spriteName = "game_conbo_"+comboCount/10%10;
 
 		myTrans.DOShakeScale (duration, strength, vibrato, randomness).SetEase (Ease.Linear).OnComplete(OnMoveComplete);
 		// While a combo is running, each hit adds 0.65 s to the countdown instead of starting a

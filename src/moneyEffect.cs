@@ -21,11 +21,11 @@ public class moneyEffect : MonoBehaviour {
 	
 	/// <summary>
 	/// If an earlier number is still showing, this value waits until that object hides and is then
-	/// shown.
+	/// shown. The wait runs on GameManager, as hiding this object stops its own coroutines.
 	/// </summary>
 	public void showEffect(int value){
 		if(gameObject.activeSelf){
-			StartCoroutine("OnWaitAnimation", value);
+			SingletonMonoBehaviourFast<GameManager>.Instance.StartCoroutine(OnWaitAnimation(value));
 			return;
 		}
 

@@ -28,13 +28,18 @@ namespace UnityEngine {
 		internal void Call (string method, params object[] args) =>
 			GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke (this, args);
 
-		// Runs the IEnumerator method to its first yield at once, then on the frames after.
-		public void StartCoroutine (string methodName, object value = null) {
-			var routine = (IEnumerator)GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.Invoke (this, value == null ? null : new[] { value });
-			int frame = -1;
+		public void StartCoroutine (string methodName, object value = null) =>
+			StartCoroutine ((IEnumerator)GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.Invoke (this, value == null ? null : new[] { value }));
+
+		// Runs the routine to its first yield at once, then on the frames after, until this object is
+		// deactivated, which stops it as in Unity.
+		public void StartCoroutine (IEnumerator routine) {
+			var owner = gameObject;
+			int frame = -1, deactivated = owner.deactivated;
 			float wake = 0;
 			World.Add (() => {
+				if (owner.deactivated != deactivated) return false;
 				if (World.frame <= frame || Time.time < wake) return true;
 				if (!routine.MoveNext ()) return false;
 				frame = World.frame;
@@ -47,6 +52,7 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		readonly List<Component> components = new ();
 		bool active = true;
+		internal int deactivated;
 		public readonly Transform transform;
 
 		public GameObject (string name) {
@@ -70,6 +76,7 @@ namespace UnityEngine {
 		public void SetActive (bool value) {
 			if (active == value) return;
 			active = value;
+			if (!value) deactivated++;
 			if (value) foreach (var c in components.ToArray ()) Enable (c);
 		}
 
