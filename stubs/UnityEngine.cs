@@ -35,11 +35,10 @@ namespace UnityEngine {
 		// Runs the routine to its first yield at once, then on the frames after, until this object is
 		// deactivated, which stops it as in Unity.
 		public void StartCoroutine (IEnumerator routine) {
-			var owner = gameObject;
-			int frame = -1, deactivated = owner.deactivated;
+			int frame = -1, deactivated = gameObject.deactivated;
 			float wake = 0;
 			World.Add (() => {
-				if (owner.deactivated != deactivated) return false;
+				if (gameObject.deactivated != deactivated) return false;
 				if (World.frame <= frame || Time.time < wake) return true;
 				if (!routine.MoveNext ()) return false;
 				frame = World.frame;
