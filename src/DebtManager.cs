@@ -46,24 +46,24 @@ public class DebtManager : MonoBehaviour {
 		// sprites are cleared. Example: 12345 fills five sprites as 5, 4, 3, 2, 1.
 		int length = text.Length - 1;
 		setComma (length);
-		foreach (var a in debtNumSPR) {
+		foreach (var numSPR in debtNumSPR) {
 			if(length >= 0){
-				a.sprite = numbers[int.Parse(text[length].ToString())];
+				numSPR.sprite = numbers[int.Parse(text[length].ToString())];
 				length --;
 			} else {
-				a.sprite = clear;
+				numSPR.sprite = clear;
 			}
 		}
 	}
 
 	/// <summary>
-	/// lenght is the digit count minus one. 4 to 6 digits show one comma, and 7 or more show both.
+	/// length is the digit count minus one. 4 to 6 digits show one comma, and 7 or more show both.
 	/// </summary>
-	void setComma(int lenght){
-		if(lenght > 5){
+	void setComma(int length){
+		if(length > 5){
 			comma1.SetActive(true);
 			comma2.SetActive(true);
-		} else if (lenght > 2) {
+		} else if (length > 2) {
 			comma1.SetActive(false);
 			comma2.SetActive(true);
 		} else {
