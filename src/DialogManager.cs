@@ -127,11 +127,10 @@ public class DialogManager : MonoBehaviour {
 	}
 
 	//購入不可ダイアログを表示
-	public void OnNonBuy(int value1, int value2){
+	public void OnNonBuy(int price, int shortfall){
 		frame.SetActive (true);
 		dNonBuy.SetActive (true);
-		// value1 is the price and value2 the shortfall.
-		nonBuyLabel.text = string.Format ("値段 {0}両\n小判が{1}両不足しています\n購入できません！", value1.ToString ("#,0"), value2.ToString ("#,0"));
+		nonBuyLabel.text = string.Format ("値段 {0}両\n小判が{1}両不足しています\n購入できません！", price.ToString ("#,0"), shortfall.ToString ("#,0"));
 	}
 	
 	//購入完了ダイアログを表示
