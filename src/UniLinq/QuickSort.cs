@@ -16,10 +16,10 @@ namespace UniLinq
 
 		QuickSort (IEnumerable <TElement> source, SortContext <TElement> context)
 		{
-			List <TElement> d = new List <TElement> ();
-			foreach (var l in source)
-				d.Add (l);
-			this.elements = d.ToArray ();
+			List <TElement> list = new List <TElement> ();
+			foreach (var element in source)
+				list.Add (element);
+			this.elements = list.ToArray ();
 			this.indexes = CreateIndexes (this.elements.Length);
 			this.context = context;
 		}
