@@ -37,8 +37,7 @@ namespace UniLinq
 		{
 			return new OrderedSequence <TElement,TKey> (this, this.source, selector, comparer, descending ? SortDirection.Descending : SortDirection.Ascending);
 		}
-		
-}
+	}
 
 	internal class OrderedSequence <TElement,TKey>: OrderedEnumerable <TElement> {
 		OrderedEnumerable <TElement> parent;
